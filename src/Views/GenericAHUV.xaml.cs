@@ -1,0 +1,57 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows;
+
+namespace BelviLix.Plugins.Features1.UI.Views
+{
+    /// <summary>
+    /// Interaction logic for GenericAHUV.xaml
+    /// </summary>
+    public partial class GenericAHUV : Window
+    {
+        public GenericAHUV()
+        {
+            InitializeComponent();
+        }
+
+        private bool IsNumeric(string value)
+        {
+            if (value == "")
+                return false;
+
+            try
+            {
+                double val = Convert.ToDouble(value);
+                return true;
+            }
+            catch (Exception)
+            {
+            }
+
+            return false;
+        }
+
+        private void DimensionTextCheck(object sender, TextCompositionEventArgs e)
+        {
+            if (sender is System.Windows.Controls.TextBox)
+            {
+                // Digits only, with at least one nonzero digit: "10" and "007" pass, while "0" and
+                // "00" fail.
+                Regex regex = new Regex(@"^[0-9]*[1-9][0-9]*$");
+                string svalue = "";
+                System.Windows.Controls.TextBox tb = (System.Windows.Controls.TextBox)sender;
+                if (tb != null && tb.Text != null)
+                {
+                    // Tests the text as if typed at the end. Caret position cannot change the
+                    // result, since the pattern ignores digit order.
+                    svalue = tb.Text + e.Text;
+                }
+                else
+                    svalue = e.Text;
+                e.Handled = !regex.IsMatch(svalue);
+            }
+        }
+    }
+}
