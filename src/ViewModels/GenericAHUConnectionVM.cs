@@ -929,13 +929,13 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
                 {
                     maxRow = 5; maxColumn = 3;
                     fanLength = m_genericAHUData.Width;
-                    fanWidth = m_genericAHUData.Height;
+                    fanWidth = m_genericAHUData.Length;
                 }
                 else if(AHUSide == AHUSideEnum.Front || AHUSide == AHUSideEnum.Back)
                 {
                     maxRow = 3; maxColumn = 5;
                     fanLength = m_genericAHUData.Width;
-                    fanWidth = m_genericAHUData.Length;
+                    fanWidth = m_genericAHUData.Height;
                 }
                 else if (AHUSide == AHUSideEnum.Left || AHUSide == AHUSideEnum.Right)
                 {
