@@ -237,18 +237,112 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>
+    /// The document's project information.
+    /// </summary>
+    public class ProjectInfo : Element
+    {
+        private string m_name;
+        private string m_clientName;
+        private string m_address;
+        private string m_issueDate;
+        private string m_number;
+        private string m_author;
+
+        public string Name
+        {
+            get
+            {
+                return m_name;
+            }
+            set
+            {
+                m_name = value;
+            }
+        }
+
+        public string ClientName
+        {
+            get
+            {
+                return m_clientName;
+            }
+            set
+            {
+                m_clientName = value;
+            }
+        }
+
+        public string Address
+        {
+            get
+            {
+                return m_address;
+            }
+            set
+            {
+                m_address = value;
+            }
+        }
+
+        public string IssueDate
+        {
+            get
+            {
+                return m_issueDate;
+            }
+            set
+            {
+                m_issueDate = value;
+            }
+        }
+
+        public string Number
+        {
+            get
+            {
+                return m_number;
+            }
+            set
+            {
+                m_number = value;
+            }
+        }
+
+        public string Author
+        {
+            get
+            {
+                return m_author;
+            }
+            set
+            {
+                m_author = value;
+            }
+        }
+    }
+
+    /// <summary>
     /// A model: its elements and its duct size settings.
     /// </summary>
     public class Document
     {
         private readonly List<Element> m_elements = new List<Element>();
         private readonly DuctSizeSettings m_ductSizeSettings = new DuctSizeSettings();
+        private readonly ProjectInfo m_projectInformation = new ProjectInfo();
 
         internal List<Element> Elements
         {
             get
             {
                 return m_elements;
+            }
+        }
+
+        public ProjectInfo ProjectInformation
+        {
+            get
+            {
+                return m_projectInformation;
             }
         }
 
