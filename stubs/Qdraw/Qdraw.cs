@@ -3,6 +3,7 @@
 // renders nothing.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace Qdraw
 {
@@ -75,11 +76,13 @@ namespace Qdraw
     }
 
     /// <summary>
-    /// The renderer of one model. The view settings are taken and have no effect here.
+    /// The renderer of one model. The view settings are taken and have no effect here, and the
+    /// picture is blank: its background colour only.
     /// </summary>
     public class C3dGeometry : IDisposable
     {
         private C3dGmodel m_model;
+        private Color m_background = Color.White;
 
         public void useOriginalPictureOrigin()
         {
@@ -104,6 +107,19 @@ namespace Qdraw
 
         public void setRenderBkgColor(int red, int green, int blue)
         {
+            m_background = Color.FromArgb(red, green, blue);
+        }
+
+        public void zoomAll()
+        {
+        }
+
+        public void renderPicture(Graphics graphics, int width, int height)
+        {
+            using (SolidBrush brush = new SolidBrush(m_background))
+            {
+                graphics.FillRectangle(brush, 0, 0, width, height);
+            }
         }
 
         public void Dispose()

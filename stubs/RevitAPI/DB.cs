@@ -196,6 +196,13 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    /// <summary>
+    /// The elements that were selected when a command started.
+    /// </summary>
+    public class ElementSet
+    {
+    }
+
     public class FamilySymbol : Element
     {
     }

@@ -91,3 +91,86 @@ namespace Autodesk.Revit.UI
         }
     }
 }
+
+namespace Autodesk.Revit.Attributes
+{
+    public enum TransactionMode
+    {
+        Manual
+    }
+
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public class TransactionAttribute : System.Attribute
+    {
+        private readonly TransactionMode m_mode;
+
+        public TransactionAttribute(TransactionMode mode)
+        {
+            m_mode = mode;
+        }
+
+        public TransactionMode Mode
+        {
+            get
+            {
+                return m_mode;
+            }
+        }
+    }
+}
+
+namespace Autodesk.Revit.UI
+{
+    public enum Result
+    {
+        Succeeded,
+        Cancelled
+    }
+
+    public interface IExternalCommand
+    {
+        Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements);
+    }
+
+    public class UIApplication
+    {
+        private readonly UIDocument m_activeUIDocument;
+
+        /// <summary>
+        /// Stand-in only: Revit makes its application itself, with the document open in it.
+        /// </summary>
+        public UIApplication(UIDocument activeUIDocument)
+        {
+            m_activeUIDocument = activeUIDocument;
+        }
+
+        public UIDocument ActiveUIDocument
+        {
+            get
+            {
+                return m_activeUIDocument;
+            }
+        }
+    }
+
+    public class ExternalCommandData
+    {
+        private readonly UIApplication m_application;
+
+        /// <summary>
+        /// Stand-in only: Revit hands this to a command it runs.
+        /// </summary>
+        public ExternalCommandData(UIApplication application)
+        {
+            m_application = application;
+        }
+
+        public UIApplication Application
+        {
+            get
+            {
+                return m_application;
+            }
+        }
+    }
+}
