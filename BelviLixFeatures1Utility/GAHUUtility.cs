@@ -27,7 +27,7 @@ namespace BelviLixFeatures1Utility
         /// <summary>
         /// Revit's internal flow unit is the cubic foot per second.
         /// </summary>
-        static double LitersPerSecondInInternalUnit = Math.Pow(FootInMeters, 3) * 1000.0;
+        static readonly double LitersPerSecondInInternalUnit = Math.Pow(FootInMeters, 3) * 1000.0;
 
         /// <summary>
         /// Rounded to a tenth of a mm, so that a size read from Revit equals the same size typed

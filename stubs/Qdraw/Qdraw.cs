@@ -1,6 +1,6 @@
 // Stand-in for the Qdraw 3D renderer, which no registry serves: a plain replacement holding only
-// the members this project calls. Not Qdraw: it keeps the model and the settings it is given, and
-// renders nothing.
+// the members this project calls. Not Qdraw: it keeps the model it is given, and its picture is
+// blank, of the background colour only.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
