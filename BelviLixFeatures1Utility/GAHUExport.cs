@@ -15,6 +15,19 @@ namespace BelviLixFeatures1Utility
     /// </summary>
     public class GAHUExport
     {
+        /// <summary>
+        /// The label whose text names each side in the export.
+        /// </summary>
+        static readonly Dictionary<AHUSideEnum, string> SideLabels = new Dictionary<AHUSideEnum, string>
+        {
+            { AHUSideEnum.Left, GAHUExportLabel.LabelAHUSideLeft },
+            { AHUSideEnum.Right, GAHUExportLabel.LabelAHUSideRight },
+            { AHUSideEnum.Front, GAHUExportLabel.LabelAHUSideFront },
+            { AHUSideEnum.Back, GAHUExportLabel.LabelAHUSideBack },
+            { AHUSideEnum.Up, GAHUExportLabel.LabelAHUSideTop },
+            { AHUSideEnum.Down, GAHUExportLabel.LabelAHUSideBottom },
+        };
+
         private UIDocument m_uiDoc;
         private GenericAHUData m_genericAHUData;
         private Dictionary<string, string> m_excelLableStrs;
@@ -124,15 +137,6 @@ namespace BelviLixFeatures1Utility
         /// </summary>
         Dictionary<string, XLCellValue> ConnectionValues(GenericAHUConnectionData connection)
         {
-            Dictionary<AHUSideEnum, string> sideLabels = new Dictionary<AHUSideEnum, string>
-            {
-                { AHUSideEnum.Left, GAHUExportLabel.LabelAHUSideLeft },
-                { AHUSideEnum.Right, GAHUExportLabel.LabelAHUSideRight },
-                { AHUSideEnum.Front, GAHUExportLabel.LabelAHUSideFront },
-                { AHUSideEnum.Back, GAHUExportLabel.LabelAHUSideBack },
-                { AHUSideEnum.Up, GAHUExportLabel.LabelAHUSideTop },
-                { AHUSideEnum.Down, GAHUExportLabel.LabelAHUSideBottom },
-            };
             XLCellValue size = connection.Diameter;
             if (connection.IsRectangular)
                 size = connection.Width + " x " + connection.Height;
@@ -142,7 +146,7 @@ namespace BelviLixFeatures1Utility
                 { GAHUExportLabel.LabelConnectionSize, size },
                 { GAHUExportLabel.LabelConnectionPressureDrop, connection.Pressuedrop },
                 { GAHUExportLabel.LabelConnectionFlow, Math.Round(GAHUUtility.FlowConvertFromInternalUnits(connection.Flow, m_genericAHUData.FlowUnit), 2) },
-                { GAHUExportLabel.LabelAHUSide, m_excelLableStrs[sideLabels[connection.AHUSide]] },
+                { GAHUExportLabel.LabelAHUSide, m_excelLableStrs[SideLabels[connection.AHUSide]] },
                 { GAHUExportLabel.LabelAHUPlace, (connection.AHUSideRow + 1) + ", " + (connection.AHUSideColumn + 1) },
                 { GAHUExportLabel.LabelZoneheater, Equipment(connection.IfZoneHeader, connection.ZoneHeader) },
                 { GAHUExportLabel.LabelFiltersection, Equipment(connection.IfFilterSection, connection.FilterSection) },
