@@ -116,7 +116,6 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
                 OnPropertyChanged("IsRound");
             }
 
-            m_hostWindow.Visibility = System.Windows.Visibility.Visible;
             m_hostWindow.ShowDialog();
         }
 

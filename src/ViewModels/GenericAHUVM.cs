@@ -357,7 +357,6 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
 
             // The dialog is shown modally again after every pick attempt, whether the pick
             // succeeded, was rejected as not unique, or returned no data.
-            m_myWnd.Visibility = Visibility.Visible;
             m_myWnd.ShowDialog();
         }
 

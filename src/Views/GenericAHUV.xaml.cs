@@ -44,9 +44,8 @@ namespace BelviLix.Plugins.Features1.UI.Views
                 System.Windows.Controls.TextBox tb = (System.Windows.Controls.TextBox)sender;
                 if (tb != null && tb.Text != null)
                 {
-                    // Tests the text as if typed at the end. Caret position cannot change the
-                    // result, since the pattern ignores digit order.
-                    svalue = tb.Text + e.Text;
+                    // Tests the text that results: the typed text replaces any selection.
+                    svalue = tb.Text.Remove(tb.SelectionStart, tb.SelectionLength).Insert(tb.SelectionStart, e.Text);
                 }
                 else
                     svalue = e.Text;
