@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace BelviLixFeatures1Utility
 {
     public enum AHUSideEnum
@@ -13,35 +11,23 @@ namespace BelviLixFeatures1Utility
     }
 
     /// <summary>
-    /// The four air connections of a unit. The dialog names the same values OutairAHU,
-    /// SupplyAirAHU, ExhaustAHU (the extract air) and Exhaust (the exhaust air); those aliases are
-    /// left out of the stored XML.
+    /// The four air connections of a unit.
     /// </summary>
     public enum AHUSystemEnum
     {
         OutdoorAir,
         SupplyAir,
         ExtractAir,
-        ExhaustAir,
-        [XmlIgnore]
-        OutairAHU = OutdoorAir,
-        [XmlIgnore]
-        SupplyAirAHU = SupplyAir,
-        [XmlIgnore]
-        ExhaustAHU = ExtractAir,
-        [XmlIgnore]
-        Exhaust = ExhaustAir
+        ExhaustAir
     }
 
     /// <summary>
-    /// The unit in which the dialog shows flows: L/s or m3/h. Cubic is another name for m3/h.
+    /// The unit in which the dialog shows flows: L/s or m3/h.
     /// </summary>
     public enum FlowUnitEnum
     {
         Ls,
-        m3h,
-        [XmlIgnore]
-        Cubic = m3h
+        m3h
     }
 
     /// <summary>

@@ -200,9 +200,9 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             excelLableStrs.Add(GAHUExportLabel.LabelConnectionSize, MCREV_Features1_UIRes.AHUExcel_LabelConnectionSize);
             excelLableStrs.Add(GAHUExportLabel.LabelConnectionPressureDrop, MCREV_Features1_UIRes.AHUExcel_LabelConnectionPressureDrop);
             excelLableStrs.Add(GAHUExportLabel.LabelConnectionFlow, MCREV_Features1_UIRes.AHUExcel_LabelConnectionFlow);
-            // The flow unit label follows the unit's setting: Cubic gives "m3/h", and every other
+            // The flow unit label follows the unit's setting: m3h gives "m3/h", and every other
             // value gives "L/s".
-            if (m_genericAHUData.FlowUnit == FlowUnitEnum.Cubic) excelLableStrs.Add(GAHUExportLabel.LabelConnectionFlowUnit, "m3/h");
+            if (m_genericAHUData.FlowUnit == FlowUnitEnum.m3h) excelLableStrs.Add(GAHUExportLabel.LabelConnectionFlowUnit, "m3/h");
             else excelLableStrs.Add(GAHUExportLabel.LabelConnectionFlowUnit, "L/s");
 
             excelLableStrs.Add(GAHUExportLabel.LabelZoneheater, MCREV_Features1_UIRes.AHUExcel_LabelZoneheater);
@@ -345,7 +345,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
                         // After a load, the supply tab is preferred if that connection is on.
                         // Otherwise the first enabled connection is chosen, as
                         // UpdateCurrentTabIndexByCheckBox does.
-                        UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.SupplyAirAHU);
+                        UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.SupplyAir);
                         UpdateGeometryModel();
                     }
                 }
@@ -514,7 +514,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             {
                 m_genericAHUData.IfOutdoorAir = value;
                 OnPropertyChanged("IfOutdoorAir");
-                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.OutairAHU);
+                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.OutdoorAir);
                 UpdateGeometryModel();
             }
 
@@ -548,7 +548,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             {
                 m_genericAHUData.IfSupplyAir = value;
                 OnPropertyChanged("IfSupplyAir");
-                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.SupplyAirAHU);
+                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.SupplyAir);
                 UpdateGeometryModel();
             }
 
@@ -578,7 +578,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             {
                 m_genericAHUData.IfExtractAir = value;
                 OnPropertyChanged("IfExtractAir");
-                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.ExhaustAHU);
+                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.ExtractAir);
                 UpdateGeometryModel();
             }
 
@@ -607,7 +607,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             {
                 m_genericAHUData.IfExhaustAir = value;
                 OnPropertyChanged("IfExhaustAir");
-                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.Exhaust);
+                UpdateCurrentTabIndexByCheckBox(AHUSystemEnum.ExhaustAir);
                 UpdateGeometryModel();
             }
 
@@ -666,19 +666,19 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
         /// </summary>
         void UpdateCurrentTabIndexByCheckBox(AHUSystemEnum aHUSystemEnum)
         {
-            if (aHUSystemEnum == AHUSystemEnum.OutairAHU && IfOutdoorAir)
+            if (aHUSystemEnum == AHUSystemEnum.OutdoorAir && IfOutdoorAir)
             {
                 TabIndex = 0;
             }
-            else if (aHUSystemEnum == AHUSystemEnum.SupplyAirAHU && IfSupplyAir)
+            else if (aHUSystemEnum == AHUSystemEnum.SupplyAir && IfSupplyAir)
             {
                 TabIndex = 1;
             }
-            else if (aHUSystemEnum == AHUSystemEnum.ExhaustAHU && IfExtractAir)
+            else if (aHUSystemEnum == AHUSystemEnum.ExtractAir && IfExtractAir)
             {
                 TabIndex = 2;
             }
-            else if (aHUSystemEnum == AHUSystemEnum.Exhaust && IfExhaustAir)
+            else if (aHUSystemEnum == AHUSystemEnum.ExhaustAir && IfExhaustAir)
             {
                 TabIndex = 3;
             }

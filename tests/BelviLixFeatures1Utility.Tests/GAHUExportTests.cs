@@ -42,7 +42,7 @@ namespace BelviLixFeatures1Utility.Tests
             doc.ProjectInformation.Author = "Ann";
             GenericAHUData unit = new GenericAHUData();
             unit.UnitName = "AHU 1";
-            unit.FlowUnit = FlowUnitEnum.Cubic;
+            unit.FlowUnit = FlowUnitEnum.m3h;
             unit.IfSupplyAir = false;
             unit.IfExhaustAir = false;
             unit.AHUCommonData.IfHeater = true;

@@ -18,7 +18,7 @@ namespace BelviLixFeatures1Utility.Tests
         {
             // One cubic foot per second is 28.316846592 L/s, or 101.9406477312 m3/h.
             Assert.Equal(28.316846592, GAHUUtility.FlowConvertFromInternalUnits(1.0, FlowUnitEnum.Ls), 9);
-            Assert.Equal(101.9406477312, GAHUUtility.FlowConvertFromInternalUnits(1.0, FlowUnitEnum.Cubic), 9);
+            Assert.Equal(101.9406477312, GAHUUtility.FlowConvertFromInternalUnits(1.0, FlowUnitEnum.m3h), 9);
             Assert.Equal(2.0, GAHUUtility.FlowConvertToInternalUnits(2 * 101.9406477312, FlowUnitEnum.m3h), 9);
             Assert.Equal(0.5, GAHUUtility.FlowConvertToInternalUnits(0.5 * 28.316846592, FlowUnitEnum.Ls), 9);
         }
@@ -60,7 +60,7 @@ namespace BelviLixFeatures1Utility.Tests
             GenericAHUData stored = new GenericAHUData();
             stored.UnitName = "AHU 1";
             stored.Length = 4000;
-            stored.FlowUnit = FlowUnitEnum.Cubic;
+            stored.FlowUnit = FlowUnitEnum.m3h;
             stored.ExtractAirConnection.AHUSide = AHUSideEnum.Up;
             stored.ExtractAirConnection.AHUSideRow = 4;
             StringWriter writer = new StringWriter();
