@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Autodesk.Revit.UI;
 using System.Windows;
 using BelviLixFeatures1Utility;
-using BelviLixHelper = BelviLixFeatures1Utility.BelviLixHelper;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using System.Collections.ObjectModel;
