@@ -63,8 +63,6 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
 
             m_hostWindow.Hide();
 
-            string pickDuctInfo = MCREV_Features1_UIRes.UI_PickDuctForGAHU;
-
             bool boolIfRectangular = false;
             double doubleDiameterWidth = 0;
             double doubleHeigh = 0;
@@ -85,7 +83,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             {
                 ductSystemType = DuctSystemType.ExhaustAir;
             }
-            if (GAHUUtility.PickDuctForGAHU(m_uiDoc, pickDuctInfo, ductSystemType, ref boolIfRectangular, ref doubleDiameterWidth, ref doubleHeigh, ref dPressureDrop, ref dFlow))
+            if (GAHUUtility.PickDuctForGAHU(m_uiDoc, MCREV_Features1_UIRes.UI_PickDuctForGAHU, ductSystemType, ref boolIfRectangular, ref doubleDiameterWidth, ref doubleHeigh, ref dPressureDrop, ref dFlow))
             {
                 IsRectangular = boolIfRectangular;
                 if(boolIfRectangular)
@@ -256,8 +254,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
             }
             set
             {
-                bool bValue = value;
-                m_genericAHUConnectionData.IsRectangular = !bValue;
+                m_genericAHUConnectionData.IsRectangular = !value;
                 OnPropertyChanged("IsRound");
 
                 UpdateGenericAHUSideEnable();
@@ -313,8 +310,7 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
         {
             get
             {
-                double retFlow = GAHUUtility.FlowConvertFromInternalUnits(m_genericAHUConnectionData.Flow, m_genericAHUData.FlowUnit);
-                return retFlow;
+                return GAHUUtility.FlowConvertFromInternalUnits(m_genericAHUConnectionData.Flow, m_genericAHUData.FlowUnit);
             }
             set
             {

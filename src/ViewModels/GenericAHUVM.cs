@@ -240,21 +240,18 @@ namespace BelviLix.Plugins.Features1.UI.ViewModels
                 return;
             }
 
-            string defaultName = UnitName;
-
             System.Windows.Forms.SaveFileDialog fileDialog = new System.Windows.Forms.SaveFileDialog();
             fileDialog.Filter = "Excel file|*.xlsx";
             // The suggested file name is the unit name; CheckUnitName is not applied here.
-            fileDialog.FileName = defaultName;
+            fileDialog.FileName = UnitName;
             fileDialog.FilterIndex = 1;
             fileDialog.RestoreDirectory = true;
-            if (!(fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK))
+            if (fileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
             {
                 return;
             }
 
-            string filePath = null;
-            filePath = fileDialog.FileName.ToString();
+            string filePath = fileDialog.FileName;
 
             if (filePath == null)
             {

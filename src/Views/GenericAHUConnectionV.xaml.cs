@@ -26,7 +26,7 @@ namespace BelviLix.Plugins.Features1.UI.Views
         /// </summary>
         private void CheckAll_Checked(object sender, RoutedEventArgs e)
         {
-            if (!(sender is System.Windows.Controls.CheckBox))
+            if (!(sender is CheckBox))
                 return;
 
             if (bInProgramCheck)
@@ -36,7 +36,7 @@ namespace BelviLix.Plugins.Features1.UI.Views
             // CheckAll_UnChecked and tick itself again.
             this.bInProgramCheck = true;
 
-            CheckBox cb = (sender as CheckBox);
+            CheckBox cb = sender as CheckBox;
 
             if (this.SidePosGrid35.IsVisible)
             {
@@ -47,14 +47,13 @@ namespace BelviLix.Plugins.Features1.UI.Views
                 {
                     // Returns null for rows that have no generated container, and those rows are
                     // skipped.
-                    DependencyObject obj = SidePosGrid35.ItemContainerGenerator.ContainerFromIndex(i);
-                    DataGridRow row = (DataGridRow)obj;
+                    DataGridRow row = (DataGridRow)SidePosGrid35.ItemContainerGenerator.ContainerFromIndex(i);
 
-                    if ((row != null))
+                    if (row != null)
                     {
                         for (int j = 0; j < SidePosGrid35.Columns.Count; j++)
                         {
-                            DataGridTemplateColumn templateColumn = (SidePosGrid35.Columns[j] as DataGridTemplateColumn);
+                            DataGridTemplateColumn templateColumn = SidePosGrid35.Columns[j] as DataGridTemplateColumn;
 
                             var checkBoxContent = templateColumn.GetCellContent(row) as FrameworkElement;
 
@@ -80,14 +79,13 @@ namespace BelviLix.Plugins.Features1.UI.Views
 
                 for (int i = 0; i < this.SidePosGrid53.Items.Count; i++)
                 {
-                    DependencyObject obj = SidePosGrid53.ItemContainerGenerator.ContainerFromIndex(i);
-                    DataGridRow row = (DataGridRow)obj;
+                    DataGridRow row = (DataGridRow)SidePosGrid53.ItemContainerGenerator.ContainerFromIndex(i);
 
-                    if ((row != null))
+                    if (row != null)
                     {
                         for (int j = 0; j < SidePosGrid53.Columns.Count; j++)
                         {
-                            DataGridTemplateColumn templateColumn = (SidePosGrid53.Columns[j] as DataGridTemplateColumn);
+                            DataGridTemplateColumn templateColumn = SidePosGrid53.Columns[j] as DataGridTemplateColumn;
 
                             var checkBoxContent = templateColumn.GetCellContent(row) as FrameworkElement;
 
@@ -111,7 +109,7 @@ namespace BelviLix.Plugins.Features1.UI.Views
         /// </summary>
         private void CheckAll_UnChecked(object sender, RoutedEventArgs e)
         {
-            if (!(sender is System.Windows.Controls.CheckBox))
+            if (!(sender is CheckBox))
                 return;
 
             if (bInProgramCheck)

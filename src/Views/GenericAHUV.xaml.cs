@@ -23,7 +23,7 @@ namespace BelviLix.Plugins.Features1.UI.Views
 
             try
             {
-                double val = Convert.ToDouble(value);
+                Convert.ToDouble(value);
                 return true;
             }
             catch (Exception)
@@ -35,13 +35,13 @@ namespace BelviLix.Plugins.Features1.UI.Views
 
         private void DimensionTextCheck(object sender, TextCompositionEventArgs e)
         {
-            if (sender is System.Windows.Controls.TextBox)
+            if (sender is TextBox)
             {
                 // Digits only, with at least one nonzero digit: "10" and "007" pass, while "0" and
                 // "00" fail.
                 Regex regex = new Regex(@"^[0-9]*[1-9][0-9]*$");
                 string svalue = "";
-                System.Windows.Controls.TextBox tb = (System.Windows.Controls.TextBox)sender;
+                TextBox tb = (TextBox)sender;
                 if (tb != null && tb.Text != null)
                 {
                     // Tests the text that results: the typed text replaces any selection.
